@@ -440,16 +440,16 @@ public class GameController : MonoBehaviour
 	/// <summary>
 	/// Adds the payout to winCredits as a side effect and returns true only when it paid. Example:
 	/// 2 coins on index 7 landing on a GRAPE_BIG slot adds 5 * 2 = 10. Small slots pay 3 per coin.
-	/// For index 0, BAR_50 pays 100 per coin and BAR_100 pays 50.
+	/// For index 0, BAR_100 pays 100 per coin and BAR_50 pays 50.
 	/// </summary>
 	private bool checkIfPlayerWinBet (int index, int winPos)
 	{
 		switch (index) {
 		case 0: 
-			if (winPos == Ultility.BAR_50) {
+			if (winPos == Ultility.BAR_100) {
 				winCredits += BET_RATE[index] * betCoinList[index];
 				break;
-			} else if (winPos == Ultility.BAR_100) {
+			} else if (winPos == Ultility.BAR_50) {
 				winCredits += 50 * betCoinList [index];
 				break;
 			} else
@@ -556,11 +556,11 @@ public class GameController : MonoBehaviour
 			currentState = GameState.withraw;
 			showOnlyBetWin (-1);
 		} else if (currentState == GameState.bet) {
-			// Repeats the last spin's bet. The wallet must hold strictly more than its total,
-			// otherwise both bet arrays are cleared.
+			// Repeats the last spin's bet. The wallet must hold at least its total, otherwise
+			// both bet arrays are cleared.
 			if (Ultility.isIntArrayNotZero (savedBetList)) {
 				int totalValue = Ultility.getTotalValueOfArray (savedBetList);
-				if (ValueController.instance.getCurrentCredits () > totalValue) {
+				if (ValueController.instance.getCurrentCredits () >= totalValue) {
 					ValueController.instance.addCredits (-totalValue);
 					Ultility.CopyIntArray (savedBetList, ref betCoinList, 8);
 				} else {
