@@ -416,6 +416,7 @@ public class GameController : MonoBehaviour
 	{
 		ValueController.instance.savePlayerCredits ();
 		if (ValueController.instance.getCurrentCredits () > currentBestCredits) {
+			currentBestCredits = ValueController.instance.getCurrentCredits ();
 			ValueController.instance.setBestCredits (ValueController.instance.getCurrentCredits ());
 		}
 	}
