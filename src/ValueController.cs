@@ -36,9 +36,10 @@ public class ValueController : MonoBehaviour
         playerBestCredits = PlayerPrefs.GetInt(Ultility.SAVE_BEST_CREDITS, 0);
         playeTimes = PlayerPrefs.GetInt(Ultility.SAVE_PLAYTIMES, 0);
 
-        // Counts this launch and saves it at once: a stored 0 becomes 1, and a stored -1 becomes
-        // 0.
-        setPlayTimes();
+        // Counts this launch and saves it at once: a stored 0 becomes 1. A stored -1 (rated)
+        // stays, so the rate box never shows again.
+        if (playeTimes != -1)
+            setPlayTimes();
 
         Debug.Log("best:" + playerBestCredits);
         //just init if user has no prefer lang
