@@ -62,12 +62,10 @@ namespace UnityEngine
                         startCoroutine(script, routine);
                 }
             }
-            foreach (MonoBehaviour script in running())
-                if (script.started)
-                    call(script, "FixedUpdate");
-            foreach (MonoBehaviour script in running())
-                if (script.started)
-                    call(script, "Update");
+            foreach (string method in new[] { "FixedUpdate", "Update" })
+                foreach (MonoBehaviour script in running())
+                    if (script.started)
+                        call(script, method);
             foreach (var routine in routines.ToArray())
             {
                 routines.Remove(routine);
@@ -104,7 +102,7 @@ namespace UnityEngine
             {
                 foreach (MonoBehaviour script in obj.components.OfType<MonoBehaviour>().ToArray())
                 {
-                    if (!script.awoken && !script.destroyed)
+                    if (!script.awoken)
                     {
                         script.awoken = true;
                         call(script, "Awake");
