@@ -271,6 +271,10 @@ public class GameController : MonoBehaviour
 				int buttonIndex = getBetButtonIndex (buttonName);
 				// The sound id depends on the button index.
 				SoundController.instance.playSound (10 - buttonIndex);
+				// The coins left on the board by the last spin go with the remembered bet, here and
+				// in addAllOneCoin, so they are not spun again for free.
+				if (Ultility.isIntArrayNotZero (savedBetList))
+					Ultility.ResetIntArray (ref betCoinList);
 				if (Ultility.IsStillBetMore (ValueController.instance.getCurrentCredits (), betCoinList [buttonIndex])) {
 					betCoinList [buttonIndex]++;
 					ValueController.instance.addCredits (-1);
@@ -293,6 +297,8 @@ public class GameController : MonoBehaviour
 		if (ValueController.instance.getCurrentCredits () >= 8) {
 			if (currentState == GameState.bet) {
 				SoundController.instance.playSound (11);
+				if (Ultility.isIntArrayNotZero (savedBetList))
+					Ultility.ResetIntArray (ref betCoinList);
 				// All eight symbols are checked before any change, so either every symbol gets one
 				// coin and 8 credits are taken, or nothing changes.
 				for (int i = 0; i < 8; i++) {

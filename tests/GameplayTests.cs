@@ -64,14 +64,19 @@ public class GameplayTests
     }
 
     [Fact]
-    public void A_loss_keeps_the_bet_and_Go_repeats_it_when_the_credits_just_cover_it()
+    public void A_loss_keeps_the_bet_a_new_bet_replaces_it_and_Go_repeats_it_when_the_credits_just_cover_it()
     {
-        play(credits: 2);
+        play(credits: 3);
         run("click Bet7");
         Assert.Contains("loose", spinTo(Ultility.SEVEN_BIG));
         Assert.Equal("1", text("betCoinTexts7"));
+        Assert.Equal(2, credits);
+        Assert.Equal(2, PlayerPrefs.GetInt(Ultility.SAVE_CREDITS));
+        run("click Bet0");
+        Assert.Equal("0", text("betCoinTexts7"));
+        Assert.Equal("1", text("betCoinTexts0"));
+        spinTo(Ultility.SEVEN_BIG);
         Assert.Equal(1, credits);
-        Assert.Equal(1, PlayerPrefs.GetInt(Ultility.SAVE_CREDITS));
         run("click goButton");
         Assert.Equal(0, credits);
         Assert.Null(find("SaveMeBox"));
