@@ -410,11 +410,11 @@ public class GameController : MonoBehaviour
 					currentState = GameState.winning;
 					return;
 				}
-				//no player bet win
-				MusicController.instance.playLoseMusic ();
-				ValueController.instance.savePlayerCredits();
-				currentState = GameState.bet;
 			}
+			//no player bet win
+			MusicController.instance.playLoseMusic ();
+			ValueController.instance.savePlayerCredits();
+			currentState = GameState.bet;
 		}
 	}
 
