@@ -163,9 +163,9 @@ public class MenuController : MonoBehaviour {
     }
 
     /// <summary>
-    /// Runs every physics step, refreshing the credit label and the countdown.
+    /// Runs every frame, refreshing the credit label and the countdown, and sees the back key.
     /// </summary>
-    private void FixedUpdate()
+    private void Update()
     {
         currentCreditText.text = string.Empty + ValueController.instance.getCurrentCredits();
         if (!isBonusCoinNow)
