@@ -309,7 +309,8 @@ public class Ultility
     }
 
     /// <summary>
-    /// Rebuilds the time in the current month; a day of 0 or past the month's length returns now.
+    /// Rebuilds the time in the current month, or the one before or after; a day of 0 or past the
+    /// month's length returns now.
     /// </summary>
     public static DateTime getSaveNextBonusTime()
     {
@@ -321,9 +322,13 @@ public class Ultility
         {
             return DateTime.UtcNow;
         }
-        // A time saved late in one month and read early in the next comes back about a month
-        // earlier, which makes the bonus available at once.
         DateTime time = new DateTime(DateTime.UtcNow.Year, DateTime.UtcNow.Month, day, hour, minute, seconds, DateTime.UtcNow.Millisecond);
+        // The saved time is at most BONUS_NEXT_TIME minutes ahead of now: one rebuilt further
+        // ahead lies in the month before, and one that lies that close in the next month, there.
+        if (time > DateTime.UtcNow.AddMinutes(BONUS_NEXT_TIME))
+            time = time.AddMonths(-1);
+        else if (time.AddMonths(1) <= DateTime.UtcNow.AddMinutes(BONUS_NEXT_TIME))
+            time = time.AddMonths(1);
         return time;
     }
 
