@@ -153,7 +153,7 @@ public class GameController : MonoBehaviour
 	private void onMoreLessBetButton (int num)
 	{
 		if (currentState == GameState.winning || currentState == GameState.winningBigSmall) {
-			SoundController.instance.playSound (0);
+			SoundController.instance.playSound (SoundController.BUTTON1_SOUND);
 			if (num == 1) {
 				// Tops the risked win up to maxBetBigSmall from the wallet. If the wallet holds
 				// less than the gap, all of it is moved and the wallet drops to 0.
@@ -177,7 +177,7 @@ public class GameController : MonoBehaviour
 	private void onBetBigSmall (int betNum)
 	{
 		if (currentState == GameState.winning || currentState == GameState.winningBigSmall) {
-			SoundController.instance.playSound (0);
+			SoundController.instance.playSound (SoundController.BUTTON1_SOUND);
 			betBigSmallNumber = betNum;
 			doBetBigSmall (betNum);
 		}
@@ -193,7 +193,7 @@ public class GameController : MonoBehaviour
 		if (winCredits <= 0)
 			return;
 
-		SoundController.instance.playSound (0);
+		SoundController.instance.playSound (SoundController.BUTTON1_SOUND);
 
 		int randomCase = UnityEngine.Random.Range (0, 5);
 
@@ -254,7 +254,7 @@ public class GameController : MonoBehaviour
 	private void resetCreditBet ()
 	{
 		if (currentState == GameState.bet) {
-			SoundController.instance.playSound (0);
+			SoundController.instance.playSound (SoundController.BUTTON1_SOUND);
 			Ultility.ResetIntArray (ref savedBetList);
 			Ultility.ResetIntArray (ref betCoinList);
 			// Refunds only the credits counted in tempBet. goSlot zeroes tempBet when a spin
@@ -270,7 +270,7 @@ public class GameController : MonoBehaviour
 			if (currentState == GameState.bet) {
 				int buttonIndex = getBetButtonIndex (buttonName);
 				// The sound id depends on the button index.
-				SoundController.instance.playSound (10 - buttonIndex);
+				SoundController.instance.playSound (SoundController.DOO_SOUND - buttonIndex);
 				// The coins left on the board by the last spin go with the remembered bet, here and
 				// in addAllOneCoin, so they are not spun again for free.
 				if (Ultility.isIntArrayNotZero (savedBetList))
@@ -283,11 +283,11 @@ public class GameController : MonoBehaviour
 					// again on top.
 					Ultility.ResetIntArray (ref savedBetList);
 				} else {
-					SoundController.instance.playSound (12);
+					SoundController.instance.playSound (SoundController.ERROR_SOUND);
 				}
 			}
 		} else {
-			SoundController.instance.playSound (12);
+			SoundController.instance.playSound (SoundController.ERROR_SOUND);
 			showSaveMeBox ();
 		}
 	}
@@ -296,7 +296,7 @@ public class GameController : MonoBehaviour
 	{
 		if (ValueController.instance.getCurrentCredits () >= 8) {
 			if (currentState == GameState.bet) {
-				SoundController.instance.playSound (11);
+				SoundController.instance.playSound (SoundController.DOREMI_SOUND);
 				if (Ultility.isIntArrayNotZero (savedBetList))
 					Ultility.ResetIntArray (ref betCoinList);
 				// All eight symbols are checked before any change, so either every symbol gets one
@@ -316,7 +316,7 @@ public class GameController : MonoBehaviour
 				Ultility.ResetIntArray (ref savedBetList);
 			}
 		} else {
-			SoundController.instance.playSound (12);
+			SoundController.instance.playSound (SoundController.ERROR_SOUND);
 			showSaveMeBox ();
 		}
 	}
@@ -546,7 +546,7 @@ public class GameController : MonoBehaviour
 		// -1.
 		if (currentState == GameState.luckyWin) {
 			if (winCredits > 0) {
-				SoundController.instance.playSound (1);
+				SoundController.instance.playSound (SoundController.BUTTON2_SOUND);
 				currentState = GameState.withraw;
 				removeAllLuckyItem ();
 				showOnlyBetWin (-1);
@@ -555,11 +555,11 @@ public class GameController : MonoBehaviour
 				currentState = GameState.bet;
 			}
 		} else if (currentState == GameState.winning) {
-			SoundController.instance.playSound (1);
+			SoundController.instance.playSound (SoundController.BUTTON2_SOUND);
 			currentState = GameState.withraw;
 			showOnlyBetWin (-1);
 		} else if (currentState == GameState.winningBigSmall) {
-			SoundController.instance.playSound (1);
+			SoundController.instance.playSound (SoundController.BUTTON2_SOUND);
 			currentState = GameState.withraw;
 			showOnlyBetWin (-1);
 		} else if (currentState == GameState.bet) {
@@ -571,7 +571,7 @@ public class GameController : MonoBehaviour
 					ValueController.instance.addCredits (-totalValue);
 					Ultility.CopyIntArray (savedBetList, ref betCoinList, 8);
 				} else {
-					SoundController.instance.playSound (12);
+					SoundController.instance.playSound (SoundController.ERROR_SOUND);
 					Ultility.ResetIntArray (ref betCoinList);
 					Ultility.ResetIntArray (ref savedBetList);
 					showSaveMeBox ();
@@ -655,7 +655,7 @@ public class GameController : MonoBehaviour
 		timeAmount += Time.deltaTime;
 		if (timeAmount >= timeScale) {
 			if (currentState == GameState.running) {
-				SoundController.instance.playSound (2);
+				SoundController.instance.playSound (SoundController.STEP_SOUND);
 				lightIcon.transform.position = slotItems [betIndex].transform.position;
 				betIndex++;
 				totalBetItemTravel--;
@@ -679,7 +679,7 @@ public class GameController : MonoBehaviour
 				bigSmallText.text = string.Empty + bigSmallIndex;
 				bigSmallIndex++;
 				totalBigSmallTravel--;
-				SoundController.instance.playSound (2);
+				SoundController.instance.playSound (SoundController.STEP_SOUND);
 				if (bigSmallIndex == 14) {
 					bigSmallIndex = 1;
 					timeScale += 0.02f;
@@ -707,7 +707,7 @@ public class GameController : MonoBehaviour
 							initIndexLucky [i] += 1;
 						else
 							initIndexLucky [i] -= 1;
-						SoundController.instance.playSound (2);
+						SoundController.instance.playSound (SoundController.STEP_SOUND);
 						luckyLights [i].transform.position = slotItems [ITEMS_POS [initIndexLucky [i]]].transform.position;
 					}
 				}

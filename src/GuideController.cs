@@ -37,7 +37,7 @@ public class GuideController : MonoBehaviour
 	/// </summary>
 	private void onCancelBox ()
 	{
-		SoundController.instance.playSound (0);
+		SoundController.instance.playSound (SoundController.BUTTON1_SOUND);
 		AdmobController.instance.showInterstitial (AdmobController.ADSTATE_OTHER);
 		Destroy (gameObject, 0.05f); 
 	}

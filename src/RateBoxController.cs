@@ -24,7 +24,7 @@ public class RateBoxController : MonoBehaviour {
 	
     private void onRateGame()
     {
-        SoundController.instance.playSound(0);
+        SoundController.instance.playSound(SoundController.BUTTON1_SOUND);
         Ultility.rateGame();
         ValueController.instance.disablePlayTime();
         // The short delay lets the click sound start before the box is removed; destroying
@@ -34,7 +34,7 @@ public class RateBoxController : MonoBehaviour {
 
     private void onLater()
     {
-        SoundController.instance.playSound(0);
+        SoundController.instance.playSound(SoundController.BUTTON1_SOUND);
         Destroy(gameObject, 0.05f);
     }
 
