@@ -12,7 +12,7 @@ public class StartManager : MonoBehaviour
         // System language applies only when none is saved; anything but "Vietnamese" loads the
         // English file.
         string saveLang = PlayerPrefs.GetString(Ultility.SAVE_LANG, Application.systemLanguage.ToString());
-        string lang_file = saveLang.Equals("Vietnamese") ? "viet" : "eng";
+        string lang_file = saveLang.Equals("Vietnamese") ? Ultility.LANG_VIET : Ultility.LANG_ENG;
 
         LocalizeManager.instance.loadLocalizedText(lang_file);
         ValueController.instance.initSavedValue();

@@ -32,7 +32,7 @@ public class ValueController : MonoBehaviour
     public void initSavedValue()
     {
         // A player with no saved credits starts with 500.
-        playerCredits = PlayerPrefs.GetInt(Ultility.SAVE_CREDITS, 500);
+        playerCredits = PlayerPrefs.GetInt(Ultility.SAVE_CREDITS, Ultility.DEFAULT_CREDITS);
         playerBestCredits = PlayerPrefs.GetInt(Ultility.SAVE_BEST_CREDITS, 0);
         playeTimes = PlayerPrefs.GetInt(Ultility.SAVE_PLAYTIMES, 0);
 
