@@ -72,9 +72,9 @@ public class SettingBoxController : MonoBehaviour
     {
         // The volume is read before it changes; the click sound plays only when turning sound on,
         // because playing is skipped at volume 0.
-        int isVol = SoundController.instance.getVolume();
+        int volume = SoundController.instance.getVolume();
         soundTick.SetActive(!soundTick.activeSelf);
-        if (isVol == 1)
+        if (volume == 1)
         {
             // Both controllers write the same saved key, so they are set together to stay in step.
             SoundController.instance.setVolume(0);

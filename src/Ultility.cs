@@ -62,11 +62,11 @@ public class Ultility
     /// <summary>
     /// Copies the first length items; both arrays must hold at least length items.
     /// </summary>
-    public static void CopyIntArray(int[] source, ref int[] desination, int length)
+    public static void CopyIntArray(int[] source, ref int[] destination, int length)
     {
         for (int i = 0; i < length; i++)
         {
-            desination[i] = source[i];
+            destination[i] = source[i];
         }
     }
     public static void ResetIntArray(ref int[] array)

@@ -7,7 +7,7 @@ public class ValueController : MonoBehaviour
 
     int playerCredits;
     int playerBestCredits;
-    int playeTimes;
+    int playTimes;
     string language;
 
     private void Awake()
@@ -34,11 +34,11 @@ public class ValueController : MonoBehaviour
         // A player with no saved credits starts with 500.
         playerCredits = PlayerPrefs.GetInt(Ultility.SAVE_CREDITS, Ultility.DEFAULT_CREDITS);
         playerBestCredits = PlayerPrefs.GetInt(Ultility.SAVE_BEST_CREDITS, 0);
-        playeTimes = PlayerPrefs.GetInt(Ultility.SAVE_PLAYTIMES, 0);
+        playTimes = PlayerPrefs.GetInt(Ultility.SAVE_PLAYTIMES, 0);
 
         // Counts this launch and saves it at once: a stored 0 becomes 1. A stored -1 (rated)
         // stays, so the rate box never shows again.
-        if (playeTimes != -1)
+        if (playTimes != -1)
             setPlayTimes();
 
         Debug.Log("best:" + playerBestCredits);
@@ -49,7 +49,7 @@ public class ValueController : MonoBehaviour
     //use to display ads, will change to -1 after 1st (am at playtimes 0, after 1 play, playtimes is 1)
     public int getPlayTime()
     {
-        return playeTimes;
+        return playTimes;
     }
 
     //after showed, set play time to x to never show again
@@ -98,8 +98,8 @@ public class ValueController : MonoBehaviour
 
     public void setPlayTimes()
     {
-        playeTimes++;
-        PlayerPrefs.SetInt(Ultility.SAVE_PLAYTIMES, playeTimes);
+        playTimes++;
+        PlayerPrefs.SetInt(Ultility.SAVE_PLAYTIMES, playTimes);
     }
     // Update is called once per frame
     void Update()
