@@ -132,7 +132,7 @@ public class GameController : MonoBehaviour
 		}
 
 		// The single main light starts on slot 0, and running always restarts from betIndex 0.
-		lightIcon = Instantiate (lightPrefab, gameCanvas.transform) as GameObject;
+		lightIcon = Instantiate (lightPrefab, gameCanvas.transform);
 		lightIcon.transform.position = slotItems [0].transform.position;
 	}
 
@@ -342,8 +342,7 @@ public class GameController : MonoBehaviour
 	{
 		// The character at position 3 of the button name is read as a single digit and used as the
 		// index into betCoinList.
-		string val = name.Substring (3, 1);
-		return int.Parse (val);
+		return int.Parse (name.Substring (3, 1));
 	}
 
 	IEnumerator dolucky (int numOfLuck)
@@ -355,7 +354,7 @@ public class GameController : MonoBehaviour
 		luckyNumberList = Ultility.generateLuckynumberList (numOfLuck);
 
 		for (int i = 0; i < numOfLuck; i++) {
-			luckyLights [i] = Instantiate (lightPrefab, gameCanvas.transform) as GameObject;
+			luckyLights [i] = Instantiate (lightPrefab, gameCanvas.transform);
 			luckyLights [i].GetComponent<Animator> ().SetInteger ("LightState", Ultility.LIGHT_RUN);
 			luckyLights [i].transform.position = slotItems [desirePos].transform.position;
 
